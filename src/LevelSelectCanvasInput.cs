@@ -231,7 +231,7 @@ public class LevelSelectCanvasInput : MonoBehaviour {
 			
 			Debug.Log("levelNumber"+Constants.LevelNumber);
 			// Each level gets two seconds less, so level 1 gets 118 and level 10 gets 100.
-			Constants.Timer = 120 - (levelCounter * 2);
+			Constants.Timing = 120 - (levelCounter * 2);
 			
 		}
 		else if(levelButton.tag=="11"){	
