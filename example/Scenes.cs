@@ -95,7 +95,7 @@ public static class Scenes {
 		bar.timeBar = bar.gameObject;
 		bar.TimerMinutesText = timer.GetComponent<Text> ();
 		bar.totalTime = 1;
-		bar.totalTime1 = 240;
+		bar.totalTime1 = 300;
 
 		GameObject path = New ("PathWay");
 		path.AddComponent<PathWay> ();
