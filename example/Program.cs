@@ -82,6 +82,10 @@ public static class Host {
 			}
 			break;
 		case "hit":
+			if (!GameObject.Find (what)) {
+				Console.WriteLine ("nothing named " + what);
+				return;
+			}
 			SendAll ("OnParticleCollision", GameObject.Find (what));
 			break;
 		case "wait":
