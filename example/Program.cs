@@ -82,11 +82,12 @@ public static class Host {
 			}
 			break;
 		case "hit":
-			if (!GameObject.Find (what)) {
+			GameObject named = GameObject.Find (what);
+			if (!named) {
 				Console.WriteLine ("nothing named " + what);
 				return;
 			}
-			SendAll ("OnParticleCollision", GameObject.Find (what));
+			SendAll ("OnParticleCollision", named);
 			break;
 		case "wait":
 			frames = (int)Math.Round (Number (what) / Engine.frameTime);
