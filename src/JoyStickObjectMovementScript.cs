@@ -72,6 +72,8 @@ public class JoyStickObjectMovementScript : MonoBehaviour {
 		// button decays at 13 units per second squared.
 		moveDirection.y -= 13 * Time.deltaTime;
 		character.Move(moveDirection * Time.deltaTime);
+		if(character.isGrounded && moveDirection.y < 0)
+			moveDirection.y = 0;
 		
 	
 		if(Constants.PoliceAnimation){
@@ -81,6 +83,7 @@ public class JoyStickObjectMovementScript : MonoBehaviour {
 			animation.Stop("RunLoop");
 			animation.Stop("Idle");
 			animation.Play ("Aming");
+			return;
 		}
 	
 		// A vertical push under 0.3 walks, 0.3 or more runs, and exactly zero idles; a pure

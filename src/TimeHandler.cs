@@ -25,6 +25,7 @@ public class TimeHandler : MonoBehaviour {
 		// seconds, so with 60 the bar empties in one minute.
 		if(totalTime > 0){
 		totalTime -= (Time.deltaTime * 1.0f/totalTime1);		
+		if(totalTime < 0) totalTime = 0;
 		}
 		// Game over is flagged repeatedly every frame once the bar is nearly empty.
 		if(totalTime< 0.01){

@@ -232,10 +232,12 @@ namespace UnityEngine {
 	public class BoxCollider : Collider { }
 
 	public class CharacterController : Collider {
+		public bool isGrounded;
 		public void SimpleMove (Vector3 speed) { Move (new Vector3 (speed.x, 0, speed.z) * Time.deltaTime); }
 		public void Move (Vector3 motion) {
 			Vector3 p = transform.position + motion;
 			transform.position = new Vector3 (p.x, Math.Max (p.y, 0), p.z);
+			isGrounded = p.y <= 0;
 		}
 	}
 

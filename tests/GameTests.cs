@@ -171,6 +171,9 @@ public class GameTests {
 		Assert.Equal (18, Get ("Player").transform.eulerAngles.y, 1);
 		Play ("release", "wait 0.1");
 		Assert.Equal ("Idle", Get ("Player").GetComponent<Animation> ().clip);
+		Constants.PoliceAnimation = true;
+		Play ("drag 100 140", "wait 0.1");
+		Assert.Equal ("Aming", Get ("Player").GetComponent<Animation> ().clip);
 	}
 
 	[Fact]
@@ -182,6 +185,10 @@ public class GameTests {
 			Play ("wait 1");
 			Assert.Equal (0, Position ("Player").y);
 		}
+		// Stepping off a ledge after standing starts the fall slowly.
+		Get ("Player").transform.position = new Vector3 (0, 2, 0);
+		Play ("wait 0.1");
+		Assert.True (Position ("Player").y > 1.5f);
 		Time.timeScale = 0.5f;
 		Play ("wait 0.6");
 		Assert.Equal (1, Time.timeScale);
