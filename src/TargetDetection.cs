@@ -21,17 +21,11 @@ public class TargetDetection : MonoBehaviour
 	public GameObject PanimationSoundObj;
 	public AudioSource PanimationSound;
 
-	// Constructor
-	public TargetDetection ()
-	{	
-	}
-
-
 	void OnTriggerEnter (Collider other)
 	{
 		// Reaching the target freezes its car and either plays the police sequence or shows level
 		// complete at once.
-		if ((other.collider).tag == "Target") {
+		if (other.collider.tag == "Target") {
 			Constants.levelComplete = true;
 			BgSound.Stop();
 			targetcar = GameObject.Find ("TargetCar");
