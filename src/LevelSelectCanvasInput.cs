@@ -74,10 +74,10 @@ public class LevelSelectCanvasInput : MonoBehaviour {
 		// The tag must parse as an integer from 1 to 13, or the conversion or the array lookup
 		// throws.
 		levelCounter=Convert.ToInt32(levelButton.tag);
-		int levelIndex = lockedLevels[levelCounter-1];
+		int lockState = lockedLevels[levelCounter-1];
 		// Tags 11 and 12 are menu actions that sit on locked slots, so they are kept from showing
 		// the locked message.
-		if(levelIndex == -1 && levelButton.tag!="12" && levelButton.tag != "11"){
+		if(lockState == -1 && levelButton.tag!="12" && levelButton.tag != "11"){
 			LockedMessage.SetActive(true);
 			btnClick.SetActive(true);
 			click.Play();
@@ -91,10 +91,10 @@ public class LevelSelectCanvasInput : MonoBehaviour {
 			click.Play();	
 		}
 		
-		Debug.Log("Index Value = "+ levelIndex);
+		Debug.Log("Index Value = "+ lockState);
 		// Selecting an unlocked level only records it and shows its objective; the scene loads
 		// later through tag 12.
-		if(levelIndex==0 && levelButton.tag!="11"){
+		if(lockState==0 && levelButton.tag!="11"){
 			if (PlayerPrefs.GetInt ("SoundValue") == 1) {	
 				bgSound.Stop();
 				btnClick.SetActive(true);

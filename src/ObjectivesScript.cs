@@ -36,9 +36,9 @@ public class ObjectivesScript : MonoBehaviour
         Message.SetActive(true);
        
         // Chained from here, so the hiding runs about 8 seconds (2 + 6) after the minibus enters.
-        StartCoroutine(WaitTime1(6f));
+        StartCoroutine(HideQuestMessages(6f));
     }
-    IEnumerator WaitTime1(float waitTime) //Making Quest messages dissapear
+    IEnumerator HideQuestMessages(float waitTime)
     {
         yield return new WaitForSeconds(waitTime);
         // NextObjective is left active.

@@ -9,18 +9,18 @@ public class TrafficMovement : MonoBehaviour {
 	NavMeshAgent agent;
 	public Transform[] target;
 	bool setDest;
-	int j;
+	int targetIndex;
 	// Use this for initialization
 	void Start () {
 		agent = GetComponent<NavMeshAgent>();
 		// Starts toward a random target; Random.Range with ints excludes the upper bound, so every
 		// index is valid.
-		j = Random.Range(0,target.Length);
+		targetIndex = Random.Range(0,target.Length);
 	}
 	
 	// Update is called once per frame
 	void Update () {
-		newDistance = Vector3.Distance(target[j].position, Source.transform.position);
+		newDistance = Vector3.Distance(target[targetIndex].position, Source.transform.position);
 		// Within 3 units of the current target a new random target is picked, which may be the
 		// same one again.
 		if(newDistance <= 3){
@@ -29,7 +29,7 @@ public class TrafficMovement : MonoBehaviour {
 		}
 		else{
 			
-			agent.SetDestination(target[j].transform.position);
+			agent.SetDestination(target[targetIndex].transform.position);
 			// Speed rises with the level: 10 for levels 1 and 2, 15 for 3 to 6, 20 for 7, 8 and
 			// 10, and 25 for 9.
 			if(Constants.LevelNumber == 1){
@@ -65,6 +65,6 @@ public class TrafficMovement : MonoBehaviour {
 		}
 	}
 	void SetNewDestination(){
-		j = Random.Range(0,target.Length);
+		targetIndex = Random.Range(0,target.Length);
 	}
 }
