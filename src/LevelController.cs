@@ -19,7 +19,7 @@ public class LevelController : MonoBehaviour {
 			// With a stored value of 3, children 0 to 2 get their first child hidden and a
 			// BoxCollider.
 			if (i < UnlockedLevel) {
-				Level.transform.GetChild (i).transform.GetChild (0).gameObject.SetActive (false);
+				Level.transform.GetChild (i).GetChild (0).gameObject.SetActive (false);
 				Level.transform.GetChild (i).gameObject.AddComponent<BoxCollider> ();
 			}
 

@@ -24,7 +24,7 @@ public class TimeHandler : MonoBehaviour {
 		// totalTime runs from 1 down to 0 as a fraction of the bar; totalTime1 is the duration in
 		// seconds, so with 60 the bar empties in one minute.
 		if(totalTime > 0){
-		totalTime -= (Time.deltaTime * 1.0f/totalTime1);		
+		totalTime -= Time.deltaTime / totalTime1;		
 		if(totalTime < 0) totalTime = 0;
 		}
 		// Game over is flagged repeatedly every frame once the bar is nearly empty.

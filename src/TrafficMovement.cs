@@ -29,7 +29,7 @@ public class TrafficMovement : MonoBehaviour {
 		}
 		else{
 			
-			agent.SetDestination(target[targetIndex].transform.position);
+			agent.SetDestination(target[targetIndex].position);
 			// Speed rises with the level: 10 for levels 1 and 2, 15 for 3 to 6, 20 for 7, 8 and
 			// 10, and 25 for 9.
 			if(Constants.LevelNumber == 1){
