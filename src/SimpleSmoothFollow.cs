@@ -18,11 +18,6 @@ public class SimpleSmoothFollow : MonoBehaviour {
 		
 		if(target != null){
 			
-		// Early out if we don't have a target
-		if (!target){
-			return;	
-		}
-
 		// Calculate the current rotation angles
 
 		var wantedRotationAngle = target.eulerAngles.y;
